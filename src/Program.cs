@@ -1,0 +1,2 @@
+namespace MoonPhase3000;
+static class Program{[STAThread]static void Main()=>new App().Run();}
