@@ -6,9 +6,9 @@ namespace MoonPhase3000.Core;
 /// </summary>
 internal static class MeeusMoonPhases
 {
-    private static double R(double d) => d * Math.PI / 180d;
+    private static double ToRadians(double d) => d * Math.PI / 180d;
 
-    private const double Ck = 0.0008085054776246109;
+    private const double CenturiesPerLunation = 0.0008085054776246109;
 
     /// <summary>
     /// lunation counts new moons from the series epoch near January 2000 and may be negative.
@@ -19,14 +19,14 @@ internal static class MeeusMoonPhases
         double k = lunation + quarter / 4d;
         // t is k expressed in Julian centuries, so the polynomial terms stay small for dates near
         // the epoch.
-        double t = k * Ck;
+        double t = k * CenturiesPerLunation;
         // e scales terms that depend on the Sun's anomaly m. It is applied once per power of m, so
         // terms in 2m carry e squared.
         double e = 1d - 0.002516 * t - 0.0000074 * t * t;
-        double m = R(2.5534 + 29.1053567 * k - 0.0000014 * t * t - 0.00000011 * t * t * t);
-        double mp = R(201.5643 + 385.81693528 * k + 0.0107582 * t * t + 0.00001238 * t * t * t - 0.000000058 * t * t * t * t);
-        double f = R(160.7108 + 390.67050284 * k - 0.0016118 * t * t - 0.00000227 * t * t * t + 0.000000011 * t * t * t * t);
-        double omega = R(124.7746 - 1.56375588 * k + 0.0020672 * t * t + 0.00000215 * t * t * t);
+        double m = ToRadians(2.5534 + 29.1053567 * k - 0.0000014 * t * t - 0.00000011 * t * t * t);
+        double mp = ToRadians(201.5643 + 385.81693528 * k + 0.0107582 * t * t + 0.00001238 * t * t * t - 0.000000058 * t * t * t * t);
+        double f = ToRadians(160.7108 + 390.67050284 * k - 0.0016118 * t * t - 0.00000227 * t * t * t + 0.000000011 * t * t * t * t);
+        double omega = ToRadians(124.7746 - 1.56375588 * k + 0.0020672 * t * t + 0.00000215 * t * t * t);
 
         double jd = 2451550.09766 + 29.530588861 * k + 0.00015437 * t * t -
                     0.00000015 * t * t * t + 0.00000000073 * t * t * t * t;
@@ -89,9 +89,9 @@ internal static class MeeusMoonPhases
 
     private static double Additional(double k, double t)
     {
-        // Each angle is in degrees and pairs by index with its amplitude in lsp. Both arrays must
-        // keep the same length and order.
-        double[] lst = [
+        // Each angle is in degrees and pairs by index with its amplitude. Both arrays must keep the
+        // same length and order.
+        double[] angles = [
             299.7 + 0.107408 * k - 0.009173 * t * t,
             251.88 + 0.016321 * k, 251.83 + 26.651886 * k, 349.42 + 36.412478 * k,
             84.66 + 18.206239 * k, 141.74 + 53.303771 * k, 207.17 + 2.453732 * k,
@@ -99,13 +99,13 @@ internal static class MeeusMoonPhases
             291.34 + 1.844379 * k, 161.72 + 24.198154 * k, 239.56 + 25.513099 * k,
             331.55 + 3.592518 * k ];
 
-        double[] lsp = [
+        double[] amplitudes = [
             0.000325, 0.000165, 0.000164, 0.000126, 0.000110, 0.000062, 0.000060,
             0.000056, 0.000047, 0.000042, 0.000040, 0.000037, 0.000035, 0.000023 ];
 
         double sum = 0;
-        for (int i = 0; i < lst.Length; i++)
-            sum += lsp[i] * Math.Sin(R(lst[i]));
+        for (int i = 0; i < angles.Length; i++)
+            sum += amplitudes[i] * Math.Sin(ToRadians(angles[i]));
         return sum;
     }
 
